@@ -15,7 +15,7 @@ namespace LoginServer
                     cMain.DBClass.conn.ExecuteQuery("UPDATE account SET nickname='" + MySqlHelper.EscapeString(sNickname) + "' WHERE userID='" + Client.getUserID() + "'");
                     Client.setNickname(sNickname);
                     Client.Send(new SP_SERVER_LIST(Client));
-                    new cLog(cMain.logLevel.INFO, "User ID: " + Client.getUserID() + "setted he nickname to: " + Client.getNickname());
+                    new cLog(C.MSG_INFO, "User ID: " + Client.getUserID() + "setted he nickname to: " + Client.getNickname());
 
                 }
                 else
