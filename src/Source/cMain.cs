@@ -48,7 +48,7 @@ namespace LoginServer
 
             string cmd;
             while ((cmd = Console.ReadLine()) != null)
-                commands.caommands(cmd);
+                commands.execute(cmd);
         }
     }
 }

@@ -2,7 +2,7 @@ using LoginServer;
 
 public class commands
 {
-    public static void caommands(string cmd)
+    public static void execute(string cmd)
     {
         switch (cmd)
         {
