@@ -28,8 +28,8 @@ namespace LoginServer
 
             if (ISCSocket.Connected == true)
             {
-                Thread readThreat = new Thread(new ThreadStart(recvData));
-                readThreat.Start();
+                Thread readThread = new Thread(new ThreadStart(recvData));
+                readThread.Start();
             }
         }
 
